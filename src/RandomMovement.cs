@@ -1,0 +1,98 @@
+using UnityEngine;
+
+public class RandomMovement {
+	private float horizontalSize;
+	private float verticalSize;
+	private float playerSize;
+	
+	public RandomMovement(){
+		GridMove playerScript = GameObject.FindWithTag("Player1").GetComponent("GridMove") as GridMove;
+		playerSize = playerScript.getObjectSize();
+		geridMatix orgin =GameObject.Find("OrginGameObject").GetComponent("geridMatix") as geridMatix;
+		
+		// Grid extents in world units: cell count times the cell size 10.
+		horizontalSize = orgin.getHorizontalCellNumber() * playerSize;
+		verticalSize = orgin.getVerticalCellNumber() * playerSize;
+	}
+	
+	public Vector3[] move(GameObject[] enemies){
+		
+		Vector3[] nextMoves = new Vector3[enemies.Length];
+		
+		for(int i = 0; i < enemies.Length; ++i){
+			bool isEmpty = false;
+			Vector3 next_move = Vector3.zero;
+			// Retries random directions until one is accepted. An enemy with no acceptable
+			// neighbour would loop forever.
+			do{
+				
+				int command = Random.Range(0, 4);
+				
+				switch(command){
+					case 0: 
+						next_move = new Vector3(enemies[i].transform.position.x, enemies[i].transform.position.y + playerSize,0);
+						break;
+					case 1: 
+						next_move= new Vector3(enemies[i].transform.position.x, enemies[i].transform.position.y - playerSize,0);
+						break;
+					case 2:
+						next_move= new Vector3(enemies[i].transform.position.x + playerSize, enemies[i].transform.position.y,0);
+						break;
+					case 3:
+						next_move= new Vector3(enemies[i].transform.position.x - playerSize, enemies[i].transform.position.y,0);
+						break;
+				} 
+				
+				
+				isEmpty = CheckLocationIsAvailable(next_move, nextMoves);
+			}while(!isEmpty);
+			
+			nextMoves[i] = next_move;
+		}
+		
+		return nextMoves;
+	} 
+	
+	private bool CheckLocationIsAvailable(Vector3 next_move, Vector3[] next_moves){
+
+		if(!CheckIsObjectInBorder(next_move) || !CheckIsCrossPlayer(next_move)){
+			
+			return false;	
+		}
+		
+		for(int i = 0; i < next_moves.Length; ++i){
+			
+			// Unfilled entries are Vector3.zero and follow every claimed cell, so the scan stops
+			// at the first one.
+			if(next_moves[i].Equals(Vector3.zero)){
+				return true;
+			}
+			else if(next_moves[i].Equals(next_move)){
+			 	return false;	
+			}
+		}
+		return true;
+	}
+  
+	private bool CheckIsCrossPlayer(Vector3 next_move) {
+        Vector3 pos1 = GameObject.FindWithTag("Player1").transform.position ;
+		Vector3 pos2 = GameObject.FindWithTag("Player2").transform.position;
+		if(pos1.Equals(next_move) || pos2.Equals(next_move)){
+			return false;
+		}
+		return true;
+	}
+	
+	private bool CheckIsObjectInBorder(Vector3 obje){
+		// Accepted range is 0 <= x < horizontalSize and 0 <= y < verticalSize. With 8 cells, 70
+		// passes and 80 fails.
+		if(obje.x < 0f || obje.y < 0f){
+			return false;
+		}
+		else if(obje.x < horizontalSize && obje.y < verticalSize ){
+			return true; 
+		}
+		
+		return false;
+	}
+}
