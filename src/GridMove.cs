@@ -133,10 +133,10 @@ class GridMove : MonoBehaviour {
 			startPosition = transform.position;
 		
 			if(input != Vector2.zero && 
-					geridNeyLan.getHorizontalCellNumber()*gridSize >=startPosition.x + input.x && 
+					geridNeyLan.getHorizontalCellNumber()*gridSize >startPosition.x + input.x * gridSize && 
 					0<= startPosition.x + input.x &&
 					0 <= startPosition.y + input.y * gridSize && 
-					geridNeyLan.getVerticalCellNumber()*gridSize>= startPosition.y + input.y*gridSize){
+					geridNeyLan.getVerticalCellNumber()*gridSize> startPosition.y + input.y*gridSize){
 				StartCoroutine(move());
 			}
         }
@@ -154,15 +154,15 @@ class GridMove : MonoBehaviour {
        
         if (scripts != null && scripts.Length > 0)
         {
-            // Every enemy found closer than the current target and within 11 units becomes the
-            // target and is queued. One shot can therefore remove several enemies.
+            // Every enemy found no farther than the current target, the first one included, and
+            // within 11 units becomes the target and is queued. One shot can remove several enemies.
             targetEnemy = scripts[0];
-            for (int i = 1; i < scripts.Length; i++)
+            for (int i = 0; i < scripts.Length; i++)
             {
                 float newDiffPos = Vector3.Distance(currentPos, scripts[i].transform.position);
                 float oldDiffPos = Vector3.Distance(currentPos, targetEnemy.transform.position);
                 
-                if (newDiffPos < oldDiffPos)
+                if (newDiffPos <= oldDiffPos)
                 {
                         // 11 reaches an adjacent cell (distance 10) but not a diagonal one (about
                         // 14.1).
