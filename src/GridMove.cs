@@ -57,10 +57,13 @@ class GridMove : MonoBehaviour {
 		
 		geridNeyLan  =GameObject.Find("OrginGameObject").GetComponent<geridMatix>();
 		geridMatix orgin =GameObject.Find("OrginGameObject").GetComponent("geridMatix") as geridMatix;
-		// Overrides the spawn point given to Instantiate with a random cell and adds it to the
-		// manager's occupied list.
-		Vector3 new_pos = new Vector3(getObjectSize() * Random.Range(0, orgin.getHorizontalCellNumber()), getObjectSize() * Random.Range(0, orgin.getHorizontalCellNumber()), 0);
+		// Overrides the spawn point given to Instantiate with a random cell not yet in the
+		// manager's occupied list, and adds it there.
 		GameManagerScript gameMng = GameObject.Find("GameManager").GetComponent("GameManagerScript") as GameManagerScript;
+		Vector3 new_pos;
+		do{
+			new_pos = new Vector3(getObjectSize() * Random.Range(0, orgin.getHorizontalCellNumber()), getObjectSize() * Random.Range(0, orgin.getHorizontalCellNumber()), 0);
+		}while(gameMng.enemy_position_list.Contains(new_pos));
 		gameMng.enemy_position_list.Add(new_pos);
 		
 		transform.position = new_pos;
@@ -127,8 +130,9 @@ class GridMove : MonoBehaviour {
             }
 		}
 		
-		// canMove is set by the manager's tick, which limits the player to one step per tick.
-		if(canMove){
+		// canMove is set by the manager's tick, which limits the player to one step per tick. A
+		// tick that comes during a step waits for it to end.
+		if(canMove && !isMoving){
 			canMove = false;
 			startPosition = transform.position;
 		
@@ -199,7 +203,8 @@ class GridMove : MonoBehaviour {
         }
 
         Debug.Log(gameObject.tag);
-        
+        // The rival is gone during the delay after it was shot.
+        if (hedef == null) return;
         float newDiffPos = Vector3.Distance(transform.position, hedef.transform.position);
         if(newDiffPos < 11)
         {

@@ -22,11 +22,13 @@ public class RandomMovement {
 		for(int i = 0; i < enemies.Length; ++i){
 			bool isEmpty = false;
 			Vector3 next_move = Vector3.zero;
+			int tried = 0;
 			// Retries random directions until one is accepted. An enemy with no acceptable
-			// neighbour would loop forever.
+			// neighbour stays on its cell once all four were tried.
 			do{
 				
 				int command = Random.Range(0, 4);
+				tried |= 1 << command;
 				
 				switch(command){
 					case 0: 
@@ -44,8 +46,11 @@ public class RandomMovement {
 				} 
 				
 				
-				isEmpty = CheckLocationIsAvailable(next_move, nextMoves);
-			}while(!isEmpty);
+				isEmpty = CheckLocationIsAvailable(next_move, nextMoves, i);
+			}while(!isEmpty && tried != 15);
+			if(!isEmpty){
+				next_move = enemies[i].transform.position;
+			}
 			
 			nextMoves[i] = next_move;
 		}
@@ -53,7 +58,7 @@ public class RandomMovement {
 		return nextMoves;
 	} 
 	
-	private bool CheckLocationIsAvailable(Vector3 next_move, Vector3[] next_moves){
+	private bool CheckLocationIsAvailable(Vector3 next_move, Vector3[] next_moves, int filled){
 
 		if(!CheckIsObjectInBorder(next_move) || !CheckIsCrossPlayer(next_move)){
 			
@@ -62,9 +67,8 @@ public class RandomMovement {
 		
 		for(int i = 0; i < next_moves.Length; ++i){
 			
-			// Unfilled entries are Vector3.zero and follow every claimed cell, so the scan stops
-			// at the first one.
-			if(next_moves[i].Equals(Vector3.zero)){
+			// Entries from filled on are not planned yet, so the scan stops at the first one.
+			if(i == filled){
 				return true;
 			}
 			else if(next_moves[i].Equals(next_move)){

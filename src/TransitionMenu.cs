@@ -32,8 +32,9 @@ public class TransitionMenu : MonoBehaviour {
 			GUILayout.BeginArea(pos);
 			GUILayout.BeginVertical("box");
 
-			Rect winTexPos = new Rect(pos.x + pos.width - texture.width / 2,
-			                           pos.y - texture.height / 2,
+			// Inside the area, positions are relative to its corner.
+			Rect winTexPos = new Rect(pos.width - texture.width / 2,
+			                           - texture.height / 2,
 			                           texture.width,
 			                           texture.height);
 			

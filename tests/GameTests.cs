@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -92,6 +93,18 @@ public class GameTests {
 		}
 	}
 
+	[Fact]
+	public void AnEnemyWithNoFreeNeighbourStaysOnItsCell() {
+		StartGame("pink");
+		GameObject[] enemies = Enemies();
+		foreach (GameObject e in enemies.Skip(1)) Object.DestroyImmediate(e, true);
+		enemies[0].transform.position = Vector3.zero;
+		Tagged("Player1").position = new Vector3(10, 0, 0);
+		Tagged("Player2").position = new Vector3(0, 10, 0);
+		Assert.True(Task.Run(() => Frames(48)).Wait(5000));
+		Assert.Equal(Vector3.zero, enemies[0].transform.position);
+	}
+
 	[Theory]
 	[InlineData("Player1", KeyCode.D, 50, 50, 60, 50)]
 	[InlineData("Player2", KeyCode.RightArrow, 90, 50, 90, 50)]
@@ -105,17 +118,29 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void ShootingRemovesANeighbouringEnemyButNotADiagonalOne() {
+	public void APlayerSlowerThanTheTickStepsFromCellToCellUpToTheEdge() {
+		StartGame("yellow");
+		Tagged("Player1").position = new Vector3(0, 50, 0);
+		Tagged("Player1").gameObject.GetComponent<GridMove>().moveSpeed = 15;
+		Engine.Hold(KeyCode.D);
+		Frames(320);
+		Assert.Equal(new Vector3(90, 50, 0), Tagged("Player1").position);
+	}
+
+	[Fact]
+	public void ShootingRemovesEveryNeighbouringEnemyButNotADiagonalOne() {
 		StartGame("green");
 		GameObject[] enemies = Enemies();
-		foreach (GameObject e in enemies.Skip(2)) Object.DestroyImmediate(e, true);
+		foreach (GameObject e in enemies.Skip(3)) Object.DestroyImmediate(e, true);
 		Tagged("Player1").position = new Vector3(50, 50, 0);
 		Tagged("Player2").position = new Vector3(90, 90, 0);
 		enemies[0].transform.position = new Vector3(60, 50, 0);
 		enemies[1].transform.position = new Vector3(60, 60, 0);
+		enemies[2].transform.position = new Vector3(40, 50, 0);
 		Host.Run("key LeftControl");
 		Assert.False(enemies[0]);
 		Assert.True(enemies[1]);
+		Assert.False(enemies[2]);
 		Assert.NotNull(GameObject.Find("blue_explo(Clone)"));
 		Host.Run("wait 2.1");
 		Assert.Null(GameObject.Find("blue_explo(Clone)"));
@@ -180,7 +205,7 @@ public class GameTests {
 		StartGame("pink");
 		GameObject.Find("TransitionMenu").GetComponent<TransitionMenu>().MakeActive("Player1");
 		Frames(1);
-		Assert.StartsWith("texture playerOneWin", Engine.drawn.Single(d => d.StartsWith("texture")));
+		Assert.Equal("texture playerOneWin 64x64 at (488, 178, 64 x 64)", Engine.drawn.Single(d => d.StartsWith("texture")));
 		Assert.Equal(new[] { "button Play Again", "button Return Menu", "button Exit" }, Engine.drawn.Where(d => d.StartsWith("button")));
 		PlayerPrefs.SetInt("Player1Score", 2);
 		Host.Run("button Play Again");

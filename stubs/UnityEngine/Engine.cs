@@ -177,13 +177,16 @@ namespace UnityEngine {
 	}
 
 	public static class GUI {
-		public static void DrawTexture(Rect position, Texture image) { Engine.drawn.Add("texture " + image.name + " " + image.width + "x" + image.height + " at " + position); }
+		/// <summary>Inside an area, positions are relative to its corner.</summary>
+		internal static Rect area;
+
+		public static void DrawTexture(Rect position, Texture image) { Engine.drawn.Add("texture " + image.name + " " + image.width + "x" + image.height + " at " + new Rect(area.x + position.x, area.y + position.y, position.width, position.height)); }
 	}
 
-	/// <summary>Draws a line for each button; no layout is worked out.</summary>
+	/// <summary>Draws a line for each button; no layout is worked out but the area's corner.</summary>
 	public static class GUILayout {
-		public static void BeginArea(Rect screenRect) { }
-		public static void EndArea() { }
+		public static void BeginArea(Rect screenRect) { GUI.area = screenRect; }
+		public static void EndArea() { GUI.area = new Rect(); }
 		public static void BeginVertical(string style) { }
 		public static void EndVertical() { }
 
