@@ -85,7 +85,7 @@ public static class Host {
 				break;
 			case "game":
 				GameObject origin = Make("OrginGameObject", "Untagged", 0, 0, 0);
-				origin.AddComponent<geridMatix>();
+				origin.AddComponent<GridMatrix>();
 				Transform[] explosions = { Explosion("yellow_explo"), Explosion("blue_explo"), Explosion("pink_explo"), Explosion("boing_expo") };
 				GameManagerScript manager = Make("GameManager", "GameController", 0, 0, 0).AddComponent<GameManagerScript>();
 				manager.pink_bacteria = Enemy("pink_bacteria");

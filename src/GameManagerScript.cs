@@ -52,7 +52,7 @@ public class GameManagerScript : MonoBehaviour {
 		
 		// Only the player's fixed cell size is read here.
 		GridMove playerScript = GameObject.FindWithTag("Player1").GetComponent("GridMove") as GridMove;
-		geridMatix orgin =GameObject.Find("OrginGameObject").GetComponent("geridMatix") as geridMatix;
+		GridMatrix orgin =GameObject.Find("OrginGameObject").GetComponent("GridMatrix") as GridMatrix;
 
        
         

@@ -23,7 +23,7 @@ class GridMove : MonoBehaviour {
 	
     private int score;
     private string scoreName;
-	private geridMatix geridNeyLan;
+	private GridMatrix geridNeyLan;
 
     public Transform yellow_explo;
     public Transform blue_explo;
@@ -55,8 +55,8 @@ class GridMove : MonoBehaviour {
         gridSize = getObjectSize();
 		
 		
-		geridNeyLan  =GameObject.Find("OrginGameObject").GetComponent<geridMatix>();
-		geridMatix orgin =GameObject.Find("OrginGameObject").GetComponent("geridMatix") as geridMatix;
+		geridNeyLan  =GameObject.Find("OrginGameObject").GetComponent<GridMatrix>();
+		GridMatrix orgin =GameObject.Find("OrginGameObject").GetComponent("GridMatrix") as GridMatrix;
 		// Overrides the spawn point given to Instantiate with a random cell not yet in the
 		// manager's occupied list, and adds it there.
 		GameManagerScript gameMng = GameObject.Find("GameManager").GetComponent("GameManagerScript") as GameManagerScript;

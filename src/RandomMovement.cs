@@ -8,7 +8,7 @@ public class RandomMovement {
 	public RandomMovement(){
 		GridMove playerScript = GameObject.FindWithTag("Player1").GetComponent("GridMove") as GridMove;
 		playerSize = playerScript.getObjectSize();
-		geridMatix orgin =GameObject.Find("OrginGameObject").GetComponent("geridMatix") as geridMatix;
+		GridMatrix orgin =GameObject.Find("OrginGameObject").GetComponent("GridMatrix") as GridMatrix;
 		
 		// Grid extents in world units: cell count times the cell size 10.
 		horizontalSize = orgin.getHorizontalCellNumber() * playerSize;

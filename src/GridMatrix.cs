@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Grid size in cells, ten by ten unless changed on the instance.
 /// </summary>
-public class geridMatix : MonoBehaviour {
+public class GridMatrix : MonoBehaviour {
 
 	public int horizontalCellNumber = 10;
 	public int verticalCellNumber = 10;
