@@ -23,7 +23,7 @@ class GridMove : MonoBehaviour {
 	
     private int score;
     private string scoreName;
-	private GridMatrix geridNeyLan;
+	private GridMatrix gridMatrix;
 
     public Transform yellow_explo;
     public Transform blue_explo;
@@ -55,14 +55,13 @@ class GridMove : MonoBehaviour {
         gridSize = getObjectSize();
 		
 		
-		geridNeyLan  =GameObject.Find("OrginGameObject").GetComponent<GridMatrix>();
-		GridMatrix orgin =GameObject.Find("OrginGameObject").GetComponent("GridMatrix") as GridMatrix;
+		gridMatrix =GameObject.Find("OrginGameObject").GetComponent<GridMatrix>();
 		// Overrides the spawn point given to Instantiate with a random cell not yet in the
 		// manager's occupied list, and adds it there.
 		GameManagerScript gameMng = GameObject.Find("GameManager").GetComponent("GameManagerScript") as GameManagerScript;
 		Vector3 new_pos;
 		do{
-			new_pos = new Vector3(getObjectSize() * Random.Range(0, orgin.getHorizontalCellNumber()), getObjectSize() * Random.Range(0, orgin.getHorizontalCellNumber()), 0);
+			new_pos = new Vector3(getObjectSize() * Random.Range(0, gridMatrix.getHorizontalCellNumber()), getObjectSize() * Random.Range(0, gridMatrix.getHorizontalCellNumber()), 0);
 		}while(gameMng.enemy_position_list.Contains(new_pos));
 		gameMng.enemy_position_list.Add(new_pos);
 		
@@ -137,10 +136,10 @@ class GridMove : MonoBehaviour {
 			startPosition = transform.position;
 		
 			if(input != Vector2.zero && 
-					geridNeyLan.getHorizontalCellNumber()*gridSize >startPosition.x + input.x * gridSize && 
+					gridMatrix.getHorizontalCellNumber()*gridSize >startPosition.x + input.x * gridSize && 
 					0<= startPosition.x + input.x &&
 					0 <= startPosition.y + input.y * gridSize && 
-					geridNeyLan.getVerticalCellNumber()*gridSize> startPosition.y + input.y*gridSize){
+					gridMatrix.getVerticalCellNumber()*gridSize> startPosition.y + input.y*gridSize){
 				StartCoroutine(move());
 			}
         }
