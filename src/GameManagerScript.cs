@@ -59,14 +59,14 @@ public class GameManagerScript : MonoBehaviour {
 		for(int i = 0; i < countOfEnemy; ++i){
 			
 			Vector3 new_pos;
-			// Retries until isEmpty reports a cell not yet listed. countOfEnemy must not exceed
+			// Retries until isTaken reports a cell not yet listed. countOfEnemy must not exceed
 			// the free cells, or this loop never ends.
 			do{
 				 // Both axes use the horizontal cell count, so enemies land in a square. With 8
 				 // cells and size 10, x and y are in 0..70, because the int Random.Range excludes
 				 // its upper bound.
 				 new_pos = new Vector3(playerScript.getObjectSize() * Random.Range(0, orgin.getHorizontalCellNumber()), playerScript.getObjectSize() * Random.Range(0, orgin.getHorizontalCellNumber()), 0);
-			}while(isEmpty(new_pos));
+			}while(isTaken(new_pos));
 			
 			Instantiate(enemyTransform.gameObject, new_pos, Quaternion.identity);
 			
@@ -87,7 +87,7 @@ public class GameManagerScript : MonoBehaviour {
 	/// Records the position and returns false when it is new. Returns true when it is already
 	/// taken, so the caller retries.
 	/// </summary>
-	private bool isEmpty(Vector3 new_pos){
+	private bool isTaken(Vector3 new_pos){
 		
 		if(enemy_position_list.Count == 0 || !enemy_position_list.Contains(new_pos)){
 			enemy_position_list.Add(new_pos);
